@@ -1,0 +1,67 @@
+using System;
+using System.Text;
+using Utility;
+using System.Web;
+using System.Collections.Specialized;
+using Utility.Data.Feedback;
+
+namespace DAL
+{
+    public class FeedbackService
+    {
+        public static Result Submit(Utility.Data.Feedback.Feedback feedback)
+        {
+            try
+            {
+                var encoding = Encoding.UTF8;
+
+
+                var url = ConfigOpts.GetKeyOfValue("feedbackUrl");
+                // Title, content and name are URL-encoded as UTF-8; email, phone and flag are put
+                // into the URL unencoded, so reserved characters in them would break the query.
+                url = string.Format(url, HttpUtility.UrlEncode(feedback.WindowTitle, encoding),
+                    HttpUtility.UrlEncode(feedback.Content, encoding), feedback.EMail, HttpUtility.UrlEncode(feedback.Name,encoding), feedback.PhoneNo, feedback.Flag);
+
+                using (var wc = WebClientEx.GetInstance())
+                {
+                    // The reply is read with the client's default encoding, not GBK.
+                    var result = wc.DownloadString(url);
+                    var sjson = Global.FromJsonTo<Result>(result);
+                    return sjson;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Returns null on any failure, including a bad URL format string.
+                Log.Error(typeof(FeedbackService), ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Asks for feedback replies tied to the given flag; returns null on any failure.
+        /// </summary>
+        public static FeedbackMessage GetFeedbackMessage(string flag)
+        {
+            try
+            {
+                string url = ConfigOpts.GetKeyOfValue("getBugMsgByDealer");
+                NameValueCollection param = new NameValueCollection();
+                param.Add("key1", flag);
+
+                using (var wc = WebClientEx.GetInstance())
+                {
+                    byte[] bytes = wc.UploadValues(url, "post", param);
+                    string html = Encoding.GetEncoding("gbk").GetString(bytes);
+                    var sjson = Global.FromJsonTo<FeedbackMessage>(html);
+                    return sjson;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(typeof(FeedbackService), ex);
+                return null;
+            }
+        }
+    }
+}

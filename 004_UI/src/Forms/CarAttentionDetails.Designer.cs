@@ -1,0 +1,56 @@
+namespace UI.Forms
+{
+    partial class CarAttentionDetails
+    {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.SuspendLayout();
+            // 
+            // pnl_Container
+            // 
+            this.pnl_Container.AutoScroll = true;
+            this.pnl_Container.BackgroundImage = null;
+            this.pnl_Container.Size = new System.Drawing.Size(448, 461);
+            // 
+            // CarAttentionDetails
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(450, 500);
+            this.Name = "CarAttentionDetails";
+            this.ShowMinimizeBox = true;
+            this.Text = "车源关注详情";
+            this.Load += new System.EventHandler(this.CarAttentionDetails_Load);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}
