@@ -86,7 +86,7 @@ namespace Utility
         public string IndexPic { get; set; }
         //车辆图片
         [JsonProperty(PropertyName = "picUrlList")]
-        public List<Belrefen2ScPic> lstPics { get; set; }
+        public List<Belrefen2ScPicData> lstPics { get; set; }
         //最后操作时间 
         [JsonProperty(PropertyName = "updateTime")]
         public string LastOptTime { get; set; }
@@ -181,6 +181,6 @@ namespace Utility
         [JsonProperty("n")]
         public string Name { get; set; }
         [JsonProperty("l")]
-        public List<CarModel> ModeList { get; set; }
+        public List<Model> ModeList { get; set; }
     }
 }

@@ -116,3 +116,26 @@ namespace Utility
         Success = 2,
     }
 }
+
+namespace Utility
+{
+    /// <summary>
+    /// 营销模式：浏览器营销、Post营销
+    /// </summary>
+    public enum MarketingMode
+    {
+        Web,
+        Post,
+    }
+
+    /// <summary>
+    /// 车源状态：1 在售 2 下架 3 删除 4 已售
+    /// </summary>
+    public enum SC_Type
+    {
+        Sale = 1,
+        Shelved = 2,
+        Delete = 3,
+        Sell = 4,
+    }
+}

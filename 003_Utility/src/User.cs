@@ -4,11 +4,7 @@ using System.Collections.Specialized;
 using System.Text;
 using System.Net;
 using System.Web;
-using Utility.Common.Config;
-using Utility.Common.Message;
 using Utility.Common.User;
-using Utility.Common.Util;
-using Utility.Config;
 using Utility.Data.Enum;
 
 namespace Utility

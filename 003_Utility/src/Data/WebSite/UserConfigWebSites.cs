@@ -375,7 +375,7 @@ namespace Utility.Data.WebSite
                 if (string.IsNullOrEmpty(userCfgJsonData)) {
                     return GetUserConfig(count += 1);
                 } else {
-                    UserConfJsonData userConfJsonData = Global.FromJsonTo<UserConfJsonData>(userCfgJsonData);
+                    WebSiteJsonData userConfJsonData = Global.FromJsonTo<WebSiteJsonData>(userCfgJsonData);
                     if (userConfJsonData == null || !userConfJsonData.Status.Equals("0")) {
                         return GetUserConfig(count += 1);
                     } else {

@@ -1,0 +1,8 @@
+namespace Utility.Enum
+{
+    public enum MarketingStatus
+    {
+        Logined_Success,
+        Logined_Fail,
+    }
+}
