@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text;
-using System.Xml;
 using System.Xml.Serialization;
 
 namespace Utility
@@ -9,13 +8,10 @@ namespace Utility
     {
         public static string XmlSerialize(object obj, Encoding encoding)
         {
-            using (var stream = new MemoryStream())
+            using (var writer = new EncodingStringWriter(encoding))
             {
-                using (var writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = encoding, Indent = false }))
-                {
-                    new XmlSerializer(obj.GetType()).Serialize(writer, obj);
-                }
-                return encoding.GetString(stream.ToArray());
+                new XmlSerializer(obj.GetType()).Serialize(writer, obj);
+                return writer.ToString();
             }
         }
 
@@ -25,6 +21,24 @@ namespace Utility
             using (var reader = new StringReader(xml))
             {
                 return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+        }
+
+        /// <summary>
+        /// 声明中写出指定编码的 StringWriter
+        /// </summary>
+        private class EncodingStringWriter : StringWriter
+        {
+            private readonly Encoding encoding;
+
+            public EncodingStringWriter(Encoding encoding)
+            {
+                this.encoding = encoding;
+            }
+
+            public override Encoding Encoding
+            {
+                get { return encoding; }
             }
         }
     }
