@@ -62,7 +62,7 @@ namespace AutoUpdate
                     _component.Dispose();
                 }
                 // 非托管资源清理
-                CloseHandle(_handle);
+                if (_handle != IntPtr.Zero) CloseHandle(_handle); //空句柄不必关闭(Mono 下没有 Kernel32)
                 _handle = IntPtr.Zero;
             }
             _disposed = true;

@@ -25,6 +25,7 @@ namespace AutoUpdate
         public FrmUpdate()
         {
             InitializeComponent();
+            this.CreateHandle(); //Mono 下先建好句柄，Load 才不在建窗口的过程中引发(否则 Load 里重建的句柄会被外层覆盖)
         }
 
         private void FrmUpdate_Load(object sender, EventArgs e)
@@ -32,6 +33,7 @@ namespace AutoUpdate
             try
             {
                 
+                this.Load -= FrmUpdate_Load; //Mono 下改 ShowInTaskbar 会重建句柄并再次引发 Load，只处理一次
                 this.Hide(); //隐藏当前窗口
                 this.ShowInTaskbar = false; //从任务栏经移除
 
@@ -297,7 +299,7 @@ namespace AutoUpdate
             {
                 sourcePath = sourcePath.Substring(0, sourcePath.Length - 1);
             }
-            string strCmd = "\"" + sourcePath + "\" \"" + objPath + "\\\" /YS";
+            string strCmd = "\"" + sourcePath + "\" \"" + objPath + "\\\\\" /YS";
             Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = "xcopy";
             p.StartInfo.Arguments = strCmd;
@@ -347,7 +349,7 @@ namespace AutoUpdate
 
         private int KillMainProgram()
         {
-            Process[] processList = Process.GetProcesses();
+            Process[] processList = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(_mainAppExe)); //只取主程序的进程: 逐个读别的进程名时它可能已退出而抛异常
             foreach (Process p in processList)
             {
                 if (p.ProcessName.ToLower() + ".exe" == _mainAppExe.ToLower())
