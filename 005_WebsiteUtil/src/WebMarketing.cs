@@ -5,8 +5,6 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using Utility;
 using Utility.Data.WebSite;
-using Utility.Data.WebSite.Xml;
-using Utility.Data.WebSite.Sync;
 using Utility.Common;
 
 namespace WebsiteUtil

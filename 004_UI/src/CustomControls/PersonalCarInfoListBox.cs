@@ -199,13 +199,13 @@ namespace UI.CustomControls
                     // no condition all three are empty.
                     switch (brandQueryCondition.Property)
                     {
-                        case BrandQueryProperty.BrandID:
+                        case BrandQueryProperty.Brand:
                             bid = brandQueryCondition.Value;
                             break;
-                        case BrandQueryProperty.CarFamilyID:
+                        case BrandQueryProperty.SubBrand:
                             cid = brandQueryCondition.Value;
                             break;
-                        case BrandQueryProperty.CarModelID:
+                        case BrandQueryProperty.Mode:
                             mid = brandQueryCondition.Value;
                             break;
                     }

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using UI.Controllers;
+using DAL;
 using System.Threading;
 using UI.CustomControls;
 using Utility.Data.Feedback;
@@ -28,7 +28,7 @@ namespace UI.Forms
             // shows nothing.
             ThreadPool.QueueUserWorkItem((d) =>
                 {
-                    FeedbackMessage msgs = FeedbackController.GetFeedbackMessage("1");
+                    FeedbackMessage msgs = FeedbackService.GetFeedbackMessage("1");
                     if (msgs == null || msgs.Data == null || string.Equals(msgs.Status, "1"))
                         return;
                     int top = 0;
