@@ -114,9 +114,6 @@ namespace Utility
                                 return;
                             }
                             tag = notifyInfo.LastTime;//保存最新一条数据的ltime，用作下次刷新时间参数
-                            // Remembers the tag that was reported, so a later reset of tag can be
-                            // told apart from the very first poll.
-                            handledTag = tag;
                             if (notifyInfo.lstNotifyInfo != null && notifyInfo.lstNotifyInfo.Count > 0)
                             {
                                 lstSubscriptions.ForEach((p) =>
