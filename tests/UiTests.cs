@@ -12,6 +12,7 @@ using UI.Forms;
 using Utility;
 using Utility.Data.WebSite;
 using Xunit;
+using static Tests.UiThread;
 
 namespace Tests
 {
@@ -257,63 +258,6 @@ namespace Tests
                 new WebSite { Id = 3, Name = "58同城", SimplifyName = "City58", lstAccount = new List<Account> { new Account { Name = "a58", DealerTypeName = "VIP用户" }, new Account { Name = "b58" } } },
                 new WebSite { Id = 4, Name = "赶集网", SimplifyName = "GanJi", lstAccount = new List<Account> { new Account { Name = "ganji" } } }
             };
-        }
-
-        private static Control ui;
-        private static readonly FieldInfo marshal = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
-
-        /// <summary>
-        /// Runs the body on one UI thread kept for these tests, as the client has one. Mono's
-        /// WindowsFormsSynchronizationContext sends every Post/Send to one control, made by the
-        /// first thread that made any control; while the body runs that control is this thread's,
-        /// so the dialogs' work from pool threads comes back to it.
-        /// </summary>
-        private static void OnUi(Action body)
-        {
-            lock (typeof(UiTests))
-            {
-                if (ui == null)
-                {
-                    var ready = new ManualResetEvent(false);
-                    var thread = new Thread(() =>
-                    {
-                        ui = new Control();
-                        ui.CreateControl();
-                        ready.Set();
-                        Application.Run();
-                    }) { IsBackground = true };
-                    thread.SetApartmentState(ApartmentState.STA);
-                    thread.Start();
-                    ready.WaitOne();
-                }
-            }
-            Exception error = null;
-            var done = new ManualResetEvent(false);
-            ui.BeginInvoke((Action)(() =>
-            {
-                object before = marshal == null ? null : marshal.GetValue(null);
-                if (marshal != null) marshal.SetValue(null, ui);
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                finally
-                {
-                    if (marshal != null) marshal.SetValue(null, before);
-                    done.Set();
-                }
-            }));
-            Assert.True(done.WaitOne(120000), "the UI thread did not finish");
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        private static void PumpUntil(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for the UI");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using Utility.Data.WebSite;
 using Utility.Enum;
 using WebsiteUtil;
 using Xunit;
+using static Tests.UiThread;
 
 namespace Tests
 {
@@ -383,49 +384,6 @@ namespace Tests
             var site = typeof(DealerSite.Program).GetField("site", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             var db = (JObject)site.GetType().GetField("db", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(site);
             return (JArray)db[table];
-        }
-
-        private static readonly BlockingCollection<Action> uiWork = new BlockingCollection<Action>();
-
-        static WebsiteUtilTests()
-        {
-            var thread = new Thread(() => { foreach (var work in uiWork.GetConsumingEnumerable()) work(); }) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-        }
-
-        /// <summary>
-        /// Runs the body on the one thread that owns the shared timer and the Browser window.
-        /// </summary>
-        private static void OnUi(Action body)
-        {
-            Exception error = null;
-            var done = new ManualResetEventSlim();
-            uiWork.Add(() =>
-            {
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                finally { done.Set(); }
-            });
-            Assert.True(done.Wait(60000), "the UI thread did not finish");
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        private static void Pump(int ms)
-        {
-            var watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(10); }
-        }
-
-        private static void PumpUntil(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(watch.ElapsedMilliseconds < 10000, "timed out waiting for the timer");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
     }
 }
