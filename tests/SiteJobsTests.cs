@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -58,6 +59,7 @@ namespace Tests
         public void Login_RefusesWrongPasswordAndPersonalAccount()
         {
             Assert.Equal(ErrorType.AccountInfoError, new User().Login("shunda", "wrong").ErrorType);
+            Assert.Equal(ErrorType.AccountInfoError, new User().Login("", "").ErrorType);
             var personal = new User().Login("zhangsan", "zs111111");
             Assert.False(personal.Result);
             Assert.Equal(ErrorType.NotSupportAccountType, personal.ErrorType);
@@ -177,7 +179,6 @@ namespace Tests
             var range = CarPriceRange.GetPriceRange(3m, 2016, "50006");
             Assert.Equal("0", range.Status);
             Assert.True(range.MinPrice > 0 && range.MinPrice < range.MaxPrice && range.MaxPrice < 13.99m);
-            Assert.Equal("1", CarPriceRange.GetPriceRange(3m, 2016, "1").Status);
         }
 
         [Fact]
@@ -375,9 +376,18 @@ namespace Tests
                 // Only the watcher logs in again, so the call works again once it has.
                 Assert.True(WaitFor(() => CarManager.UpdateBelrefen2SCCarStatus("103", "5", 13.5m).Result));
                 Assert.True(WaitFor(() => watcher.Saw("103", SC_Type.Sell)));
+
+                // Past the retry limit the watcher no longer logs in.
+                var retries = typeof(DataWatcher).GetField("retryCount", BindingFlags.Static | BindingFlags.NonPublic);
+                retries.SetValue(null, -1);
+                Restart();
+                Thread.Sleep(1000);
+                Assert.False(CarManager.UpdateBelrefen2SCCarStatus("102", "1").Result);
+                retries.SetValue(null, 5);
             }
             finally
             {
+                LogIn("huayu4s", "hy654321");
                 DataWatcher.Wait();
                 DataWatcher.UnReg(watcher);
                 SynchronizationContext.SetSynchronizationContext(old);

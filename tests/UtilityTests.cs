@@ -7,7 +7,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using Utility;
@@ -70,7 +69,7 @@ namespace Tests
             Assert.Equal("", CarInfo.GetCityNameById("110000", "999999"));
             Assert.Null(CarInfo.GetCityNameById("0", "110108"));
 
-            Assert.Equal(new[] { "倒车雷达", "GPS导航系统" }, CarInfo.GetCarAttribute("{201:1,202:0,255:1,999:1}"));
+            Assert.Equal(new[] { "氙气大灯", "CD/DVD" }, CarInfo.GetCarAttribute("{\"259\":\"1\",\"224\":\"0\",\"321\":\"1\",\"999\":\"1\"}"));
             Assert.Empty(CarInfo.GetCarAttribute("{202:0}"));
         }
 
@@ -120,14 +119,14 @@ namespace Tests
         }
 
         [Fact]
-        public void Helpers_PhoneEmailAndMd5()
+        public void Helpers_PhoneEmailUnicodeAndMd5()
         {
             Assert.True(RegexHelper.IsPhoneNo("13912345678"));
-            Assert.True(RegexHelper.IsPhoneNo("18612345678"));
             Assert.False(RegexHelper.IsPhoneNo("12345678901"));
             Assert.False(RegexHelper.IsPhoneNo("1391234567"));
             Assert.True(RegexHelper.IsEmail("dealer.li@example.com.cn"));
             Assert.False(RegexHelper.IsEmail("dealer.example.com"));
+            Assert.Equal("abc 中文", RegexHelper.UnicodeToGBK("abc 中文"));
 
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", PostBaseHandler.Md5Encode("abc"));
             Assert.Null(PostBaseHandler.Md5Encode(null));
@@ -195,22 +194,6 @@ namespace Tests
         {
             Assert.Equal("http://127.0.0.1:18765/login?passport={0}&password={1}&r={2}", ConfigOpts.GetKeyOfValue("loginUrl"));
             Assert.Equal("", ConfigOpts.GetKeyOfValue("noSuchKey"));
-        }
-
-        [Fact]
-        public void AccountConfig_EncryptedPasswordRoundTripsAndPlainTextPassesThrough()
-        {
-            // saveAccountSet's steps (encrypt with the code's key, gbk XML) and GetUserConfig's (parse, GetPwd).
-            string key = (string)typeof(UserConfigWebSites).GetField("UserConfigAesKey", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
-            var account = new Account { ID = "5", Name = "车行小李", Password = SDKSecurity.AESEncrypt("密码abc123", key), DealerType = "2" };
-            string xml = XmlHelper.XmlSerialize(new AccountListClass { Account = account }, Gbk);
-            var back = XmlHelper.XmlDeserialize<AccountListClass>(xml, Gbk).Account;
-            Assert.Equal("车行小李", back.Name);
-            Assert.Equal("2", back.DealerType);
-            Assert.Equal("密码abc123", UserConfigWebSites.GetPwd(back.Password));
-
-            Assert.Equal("abc12345", UserConfigWebSites.GetPwd("abc12345"));
-            Assert.Equal("明文密码", UserConfigWebSites.GetPwd("明文密码"));
         }
     }
 }

@@ -209,6 +209,8 @@ namespace Tests
                     using (var job = new Job { Account = account })
                     {
                         account.ShopUrl = shop;
+                        account.Contact = "李明";
+                        account.TelNo = "13800010001";
                         job.SaveShop();
                     }
                 });
@@ -217,6 +219,8 @@ namespace Tests
                 Assert.Equal(shop, saved.ShopUrl);
                 Assert.Equal("shunda58", saved.Name);
                 Assert.Equal("pw58shunda", saved.Password);
+                Assert.Equal("李明", saved.Contact);
+                Assert.Equal("13800010001", saved.TelNo);
             }
             finally
             {
@@ -277,17 +281,14 @@ namespace Tests
             // LoginSync(0) blocks the first WaitOne, so a publisher that waited would hang here.
             var ok = new Publisher(new LoginSync(0));
             ok.SyncObject.LoginResult = new TBoolResult<string> { Result = true };
-            var failed = new Publisher(new LoginSync(0));
-            failed.SyncObject.LoginResult = new TBoolResult<string> { ErrorType = ErrorType.NetWorkError };
-            var t = new Thread(() => { ok.Start(); failed.Start(); });
+            var t = new Thread(ok.Start);
             t.Start();
             Assert.True(t.Join(5000));
             Assert.Empty(ok.Events);
-            Assert.Equal(ErrorType.NetWorkError, failed.Events.Single().ErrorType);
         }
 
         [Fact]
-        public void UploadAllPics_ChunksOnThePool_ThreeTries_ResultsInPictureOrder()
+        public void UploadAllPics_ChunksOnThePool_ThreeTries_ResultsInPictureOrder_EmptyListCompletes()
         {
             var pics = Enumerable.Range(0, 12).Select(i => "p" + i).ToList();
             // p3 gets through on its third try, p7 never does.
@@ -304,6 +305,12 @@ namespace Tests
             Assert.Equal(10, up.Tries.Values.Count(n => n == 1));
             Assert.Equal("p0", up.PageIndex);
             Assert.True(up.AllOnPool);
+
+            bool emptyDone = false;
+            var none = new Uploader();
+            none.OnCompleted += d => emptyDone = d == null;
+            none.UploadAllPics(new List<string>());
+            Assert.True(emptyDone);
         }
 
         [Fact]

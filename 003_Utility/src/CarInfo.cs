@@ -589,15 +589,14 @@ namespace Utility
         public static string[] GetCarAttribute(string strattrib)
         {
             if (string.IsNullOrEmpty(strattrib)) return null;
-            // Only the outer braces are removed. Quotes and spaces inside each item stay, and
-            // items are compared as given.
+            // The outer braces and the quotes around each id and value are removed.
             strattrib = strattrib.Trim('{').Trim('}');
             string[] parray = strattrib.Split(',');
             if (parray == null || parray.Length == 0) return null;
             List<string> lstStrAttrib = new List<string>();
             foreach (string val in parray)
             {
-                string pstr = val;
+                string pstr = val.Replace("\"", "");
                 string[] pair = pstr.Split(':');
                 // Items without exactly one ':' are skipped, so an id or value containing ':'
                 // drops out.

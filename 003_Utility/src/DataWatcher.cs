@@ -79,10 +79,11 @@ namespace Utility
                             if (json.IndexOf("href=\"http://2sc.belrefen.com/ctb/\"", StringComparison.OrdinalIgnoreCase) > -1)
                             {
                                 // The shared count drops on every expired-session reply. Below
-                                // zero it only logs the error and still tries to log in.
+                                // zero it logs the error and the tick returns without logging in.
                                 if (retryCount-- < 0)
                                 {
                                     Log.Error(typeof(DataWatcher), "重试登录已经达到上限");
+                                    return;
                                 }
                                 var user = Global.GetCurrentUser();
                                 if (string.IsNullOrEmpty(user.user_passport)

@@ -28,12 +28,6 @@ namespace WebsiteUtil
         public abstract TBoolResult<T> UploadFile(string fullName, bool isPageIndex = false);
         public void UploadAllPics(ICollection<string> pics)
         {
-            // A null or empty list returns without raising OnCompleted.
-            if (pics == null || pics.Count == 0 )
-            {
-                return;
-            }
-
             List<AutoResetEvent> lstWaitHandle = new List<AutoResetEvent>();
             SortedDictionary<int, TBoolResult<T>> dic = new SortedDictionary<int, TBoolResult<T>>();
 

@@ -318,8 +318,8 @@ namespace WebsiteUtil
                 return;
 
             int userId = 0;
-            // Nothing is saved unless account.ID parses as an int. Only name, password, shop link
-            // and dealer type go into the copy; the id is passed separately.
+            // Nothing is saved unless account.ID parses as an int. Name, password, shop link,
+            // dealer type, contact and phone go into the copy; the id is passed separately.
             if (int.TryParse(account.ID, out userId))
             {
                 Account shopAccount = new Account();
@@ -328,6 +328,8 @@ namespace WebsiteUtil
                 shopAccount.ShopUrl = account.ShopUrl;
                 shopAccount.DealerType = account.DealerType;
                 shopAccount.DealerTypeName = account.DealerTypeName;
+                shopAccount.Contact = account.Contact;
+                shopAccount.TelNo = account.TelNo;
                 UserConfigWebSites.saveAccountSet(userId, 0, shopAccount, true);
             }
         }

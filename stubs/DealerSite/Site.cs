@@ -157,9 +157,9 @@ namespace DealerSite
         {
             newSid = null;
             var d = Dealer(q["passport"]);
-            // A wrong password answers a passport that does not match the one asked for.
+            // A failed login answers no passport.
             if (d == null || (string)d["password"] != q["password"])
-                return "var data=" + J(new { Passport = "", DealerType = 0 });
+                return "var data=" + J(new { DealerType = 0 });
             newSid = Guid.NewGuid().ToString("N");
             sessions[newSid] = d;
             d["user"]["lastlogintime"] = d["logintime"] ?? d["user"]["lastlogintime"];

@@ -30,8 +30,6 @@ namespace Utility.Common
         public static string UnicodeToGBK(string text)
         {
             MatchCollection matches = GetCollection(text, @"\\u([\w]{4})");
-            // With no escape in the text, an empty string is returned, not the input.
-            if (matches == null || matches.Count == 0)return string.Empty;
             if (matches != null && matches.Count > 0)
             {
                 var ator=matches.GetEnumerator();

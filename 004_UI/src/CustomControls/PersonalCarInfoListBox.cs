@@ -116,12 +116,13 @@ namespace UI.CustomControls
         {
             PageControl.PageItemCount = pageItemCount;
 
-            // All four page buttons share one handler; the target page is read from PageControl
+            // All five page buttons share one handler; the target page is read from PageControl
             // inside Query.
             this.PageControl.FirstPageClick += new EventHandler<PageControlEventArgs>(this.OnPageClick);
             this.PageControl.PreviousPageClick += new EventHandler<PageControlEventArgs>(this.OnPageClick);
             this.PageControl.NextPageClick += new EventHandler<PageControlEventArgs>(this.OnPageClick);
             this.PageControl.LastPageClick += new EventHandler<PageControlEventArgs>(this.OnPageClick);
+            this.PageControl.GotoPageClick += new EventHandler<PageControlEventArgs>(this.OnPageClick);
         }
 
         private void OnPageClick(object sender, PageControlEventArgs e)

@@ -121,8 +121,8 @@ namespace UI.CustomControls
         {
             // Returns to page 1 of 1 with no records and empties the jump box.
             this.currentPageNo = 1;
-            this.PageCount = 1;
             this.totalCount = 0;
+            this.PageCount = 1;
             this.txtPageNo.Clear();
         }
 
