@@ -30,6 +30,9 @@ namespace Tests
             Assert.False(Directory.Exists(Path.Combine(dir, "updateFiles", "update_CarDealerClient")));
 
             var dal = File.GetLastWriteTimeUtc(Path.Combine(dir, "DAL.dll"));
+            // A local 1.1 is newer than the site's 1.0.1, though it has fewer parts.
+            string local = Path.Combine(dir, "UpdateList.xml"), latin = "ISO-8859-1";
+            File.WriteAllText(local, File.ReadAllText(local, System.Text.Encoding.GetEncoding(latin)).Replace("1.0.1", "1.1"), System.Text.Encoding.GetEncoding(latin));
             Run(dir);
             Assert.Equal(dal, File.GetLastWriteTimeUtc(Path.Combine(dir, "DAL.dll")));
             Assert.Equal(File.ReadAllBytes(Path.Combine(site, "UpdateList.xml")), File.ReadAllBytes(Path.Combine(dir, "UpdateList.xml")));

@@ -146,15 +146,15 @@ namespace Tests
             Assert.Equal("2799", again.dealerPhoto2);
 
             Assert.Contains("status:1", again.changePassWord("wrong", "hy000000"));
-            Assert.Contains("status:0", again.changePassWord("hy654321", "hy000000"));
+            Assert.Contains("status:0", again.changePassWord("hy654321", "hy&00#00"));
             try
             {
                 Assert.Equal(ErrorType.AccountInfoError, new User().Login("huayu4s", "hy654321").ErrorType);
-                Assert.True(new User().Login("huayu4s", "hy000000").Result);
+                Assert.True(new User().Login("huayu4s", "hy&00#00").Result);
             }
             finally
             {
-                Assert.Contains("status:0", again.changePassWord("hy000000", "hy654321"));
+                Assert.Contains("status:0", again.changePassWord("hy&00#00", "hy654321"));
             }
         }
 

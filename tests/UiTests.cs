@@ -190,6 +190,9 @@ namespace Tests
                 Assert.Equal("共45个车源，当前第1页/共3页", pager.PageInfo);
                 pager.Reset();
                 Assert.Equal("共0个车源，当前第1页/共1页", pager.PageInfo);
+                pager.TotalCount = 45;
+                pager.TotalCount = 0; // a new search finds nothing
+                Assert.Equal("共0个车源，当前第1页/共1页", pager.PageInfo);
             });
         }
 
@@ -200,7 +203,7 @@ namespace Tests
             {
                 var bar = new uc_ProgressBar { Width = 300, Step = 4 };
                 for (int i = 0; i < 3; i++) bar.PerformStep();
-                Assert.Equal(225f, bar.Value);
+                Assert.Equal(75f, bar.Value);
 
                 var parent = new Panel { Size = new Size(200, 150) };
                 var pic = new MovablePictureBox { Location = new Point(20, 20), Size = new Size(40, 40) };
@@ -232,6 +235,59 @@ namespace Tests
                     PumpUntil(() => !info.Visible);
                     Assert.True(info.Opacity <= 0.3);
                 }
+            });
+        }
+
+        class Row : UI.BaseControls.ItemBase
+        {
+            public bool Drawn;
+            protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); e.Graphics.FillRectangle(Brushes.Red, 0, 0, 5, 5); Drawn = true; }
+        }
+
+        class Prompt : FormPrompt
+        {
+            public bool Drawn;
+            public Prompt() : base(null) { }
+            protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); e.Graphics.FillRectangle(Brushes.Red, 0, 0, 5, 5); Drawn = true; }
+        }
+
+        [Fact]
+        public void Paint_LeavesTheEventsGraphicsToWhatDrawsAfter_PromptWithoutBrowserOpensAndCloses()
+        {
+            OnUi(() =>
+            {
+                bool drawn = false;
+                var item = new UI.BaseControls.BaseItem { Size = new Size(40, 20) };
+                item.Paint += (s, e) => { e.Graphics.FillRectangle(Brushes.Red, 0, 0, 5, 5); drawn = true; };
+                var row = new Row { Size = new Size(40, 20) };
+                using (var bmp = new Bitmap(40, 20))
+                {
+                    item.DrawToBitmap(bmp, new Rectangle(0, 0, 40, 20));
+                    row.DrawToBitmap(bmp, new Rectangle(0, 0, 40, 20));
+                }
+                Assert.True(drawn && row.Drawn);
+
+                using (var prompt = new Prompt())
+                {
+                    prompt.Init(new PromptInfo { Caption = "提示", Text = "请填写联系人" });
+                    prompt.Show();
+                    PumpUntil(() => prompt.Drawn);
+                    prompt.Close();
+                    Assert.True(prompt.IsDisposed);
+                }
+            });
+        }
+
+        [Fact]
+        public void ListBox_ShowsTheRowsOfADataTable()
+        {
+            OnUi(() =>
+            {
+                var table = new System.Data.DataTable();
+                table.Columns.Add("ContactName");
+                table.Rows.Add("王五");
+                var box = new PersonalCarInfoListBox { DataSource = table };
+                Assert.Equal("王五", Find<Label>(Rows(box).Single(), "lblName").Text);
             });
         }
 

@@ -67,6 +67,7 @@ namespace Tests
             Assert.Null(CarInfo.GetProvinceNameById("999999"));
             Assert.Equal("海淀", CarInfo.GetCityNameById("110000", "110108"));
             Assert.Equal("", CarInfo.GetCityNameById("110000", "999999"));
+            Assert.Equal("", CarInfo.GetCityNameById("120000", "0")); // not the end of 120110
             Assert.Null(CarInfo.GetCityNameById("0", "110108"));
 
             Assert.Equal(new[] { "氙气大灯", "CD/DVD" }, CarInfo.GetCarAttribute("{\"259\":\"1\",\"224\":\"0\",\"321\":\"1\",\"999\":\"1\"}"));

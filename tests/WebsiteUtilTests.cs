@@ -314,21 +314,31 @@ namespace Tests
         }
 
         [Fact]
-        public void UploadAllPics_OnErrorEndsTheFailedPicturesChunk()
+        public void UploadAllPics_OnErrorEndsTheFailedPicturesChunk_OthersComplete()
         {
-            // 10 pictures: 5 chunks of 2; p4 opens the third.
-            var up = new Uploader { Ok = (name, n) => name != "p4" };
+            // 10 pictures: 5 chunks of 2; p4 opens the third, p6 (whose upload throws) the fourth,
+            // and the last chunk's p9 is slow.
+            var up = new Uploader
+            {
+                Ok = (name, n) =>
+                {
+                    if (name == "p6") throw new System.Net.WebException("断开");
+                    if (name == "p9") Thread.Sleep(500);
+                    return name != "p4";
+                }
+            };
             var errors = new ConcurrentQueue<string>();
             SortedDictionary<int, TBoolResult<string>> done = null;
             up.OnError += (name, ex) => errors.Enqueue(name);
-            up.OnCompleted += d => done = d;
+            up.OnCompleted += d => done = new SortedDictionary<int, TBoolResult<string>>(d);
             up.UploadAllPics(Enumerable.Range(0, 10).Select(i => "p" + i).ToList());
 
-            for (int i = 0; i < 100 && errors.IsEmpty; i++) Thread.Sleep(20);
-            Thread.Sleep(200);
-            Assert.Equal(new[] { "p4" }, errors);
+            Assert.Equal(new[] { "p4", "p6" }, errors.OrderBy(n => n));
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 6, 8, 9 }, done.Keys);
             Assert.False(done[4].Result);
-            Assert.False(up.Tries.ContainsKey("p5"));
+            Assert.False(done[6].Result);
+            Assert.Equal(3, up.Tries["p6"]);
+            Assert.False(up.Tries.ContainsKey("p5") || up.Tries.ContainsKey("p7"));
         }
 
         [Fact]

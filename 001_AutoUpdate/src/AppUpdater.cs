@@ -194,16 +194,13 @@ namespace AutoUpdate
             string[] arr1 = ver1.Split(".".ToCharArray());
             string[] arr2 = ver2.Split(".".ToCharArray());
 
-            if(arr1.Length < arr2.Length)
-                return -1;
-            else if (arr1.Length > arr2.Length)
-                return 1;
-            for (int i = 0; i < arr1.Length; i++)
+            //段数不同时, 缺少的段按 0 比较(如 1.1 高于 1.0.1)
+            for (int i = 0; i < Math.Max(arr1.Length, arr2.Length); i++)
             {
-                int r1 = -1;
-                int r2 = -1;
-                int.TryParse(arr1[i], out r1);
-                int.TryParse(arr2[i], out r2);
+                int r1 = 0;
+                int r2 = 0;
+                if (i < arr1.Length) int.TryParse(arr1[i], out r1);
+                if (i < arr2.Length) int.TryParse(arr2[i], out r2);
 
                 if(r1 == r2)
                     continue;

@@ -306,7 +306,7 @@ namespace AutoUpdate
             p.StartInfo.UseShellExecute = false;
             p.StartInfo.CreateNoWindow = true;
             p.Start();
-            p.WaitForExit(3000);
+            p.WaitForExit(); //等复制完成后再删除临时文件夹
 
         }
 

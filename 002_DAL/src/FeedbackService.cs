@@ -17,10 +17,10 @@ namespace DAL
 
 
                 var url = ConfigOpts.GetKeyOfValue("feedbackUrl");
-                // Title, content and name are URL-encoded as UTF-8; email, phone and flag are put
-                // into the URL unencoded, so reserved characters in them would break the query.
+                // Title, content, email, name and phone are URL-encoded as UTF-8, so a '+' or '&'
+                // in them reaches the site; the flag is put into the URL as it is.
                 url = string.Format(url, HttpUtility.UrlEncode(feedback.WindowTitle, encoding),
-                    HttpUtility.UrlEncode(feedback.Content, encoding), feedback.EMail, HttpUtility.UrlEncode(feedback.Name,encoding), feedback.PhoneNo, feedback.Flag);
+                    HttpUtility.UrlEncode(feedback.Content, encoding), HttpUtility.UrlEncode(feedback.EMail, encoding), HttpUtility.UrlEncode(feedback.Name,encoding), HttpUtility.UrlEncode(feedback.PhoneNo, encoding), feedback.Flag);
 
                 using (var wc = WebClientEx.GetInstance())
                 {

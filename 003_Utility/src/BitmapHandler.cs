@@ -65,7 +65,10 @@ namespace Utility
                 }
                 return bmpTarget;
             }
-            catch { }
+            catch
+            {
+                if (bmpTarget != null) bmpTarget.Dispose();
+            }
             finally
             {
                 // GC.Collect runs on every call, whether or not the copy succeeded.
@@ -77,12 +80,12 @@ namespace Utility
 
 
         /// <summary>
-        /// Filled once from the decoder list and reused. The lookup matches on the format GUID.
+        /// Filled once from the encoder list and reused. The lookup matches on the format GUID.
         /// </summary>
         private static ImageCodecInfo[] codecs = null;
         public static ImageCodecInfo GetEncoder(ImageFormat format)
         {
-            if (codecs == null || codecs.Length == 0) codecs = ImageCodecInfo.GetImageDecoders();
+            if (codecs == null || codecs.Length == 0) codecs = ImageCodecInfo.GetImageEncoders();
             foreach (ImageCodecInfo codec in codecs)
             {
                 if (codec.FormatID == format.Guid)
@@ -136,7 +139,7 @@ namespace Utility
         public static byte[] ImageToBytes(Image img, ImageFormat format)
         {
             byte[] imgBytes = null;
-            if (!img.Equals(null))
+            if (img != null)
             {
                 using (MemoryStream stream = new MemoryStream())
                 {

@@ -353,11 +353,10 @@ namespace Utility
             if (string.IsNullOrEmpty(provId) || provId.Trim() == "0") return null;
             string strProvCities = HtbCity[provId] as string;
             if (strProvCities == null) return null;
-            // `cityId` is placed into the pattern as is, with no anchor before it. For example,
-            // "0101" also matches inside "110101,东城" and returns 东城. A null or empty `cityId`
-            // leaves the pattern ",(?<n>[^;]+)", which returns the first city of the province.
-            // Regex metacharacters in `cityId` change the pattern.
-            string strRegex = string.Format(@"{0},(?<n>[^;]+)", cityId);
+            // `cityId` must be a whole entry's id, anchored at the start of the list or after a
+            // ';', so "0", "0101" or an empty id match no city. Regex metacharacters in `cityId`
+            // change the pattern.
+            string strRegex = string.Format(@"(?:^|;){0},(?<n>[^;]+)", cityId);
             Match m = Regex.Match(strProvCities, strRegex);
             if (m.Success)
             {

@@ -79,6 +79,9 @@ namespace Utility
 
         [DllImport("wininet", EntryPoint = "DeleteUrlCacheEntryA", SetLastError = true, CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         public static extern bool DeleteUrlCacheEntry(IntPtr lpszUrlName); 
+
+        [DllImport("wininet", EntryPoint = "FindCloseUrlCache", SetLastError = true, CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
+        public static extern bool FindCloseUrlCache(IntPtr hEnumHandle);
         #endregion
 
         /// <summary>
@@ -99,7 +102,10 @@ namespace Utility
             bool retVal = false;
 
             hCacheDir = FindFirstUrlCacheGroup(0, 0, IntPtr.Zero, 0, ref iCacheDir, IntPtr.Zero);
-            if (hCacheDir != IntPtr.Zero && System.Runtime.InteropServices.Marshal.GetLastWin32Error() == 259) return;
+            // The last error is read only when the search failed: after a success it may still
+            // hold 259 from an earlier call.
+            if (hCacheDir == IntPtr.Zero && System.Runtime.InteropServices.Marshal.GetLastWin32Error() == 259) return;
+            if (hCacheDir != IntPtr.Zero) FindCloseUrlCache(hCacheDir);
 
 
             // This first call passes no buffer and exists only to get the required size back in
@@ -112,6 +118,12 @@ namespace Utility
             iBufferSize = iEntryInfoSize;
             pEntry = Marshal.AllocHGlobal(iBufferSize);
             hCacheEntry = FindFirstUrlCacheEntry(null, pEntry, ref iEntryInfoSize);
+            if (hCacheEntry == IntPtr.Zero)
+            {
+                // The buffer holds no entry when the second call fails.
+                Marshal.FreeHGlobal(pEntry);
+                return;
+            }
 
             do
             {
@@ -145,8 +157,9 @@ namespace Utility
                     retVal = FindNextUrlCacheEntry(hCacheEntry, pEntry, ref iEntryInfoSize);
                 }
             } while (true);
-            // The buffer is freed only here, after the loop exits.
+            // The buffer is freed and the search closed only here, after the loop exits.
             Marshal.FreeHGlobal(pEntry);
+            FindCloseUrlCache(hCacheEntry);
         }
     }
 }

@@ -117,7 +117,8 @@ namespace Utility
                             tag = notifyInfo.LastTime;//保存最新一条数据的ltime，用作下次刷新时间参数
                             if (notifyInfo.lstNotifyInfo != null && notifyInfo.lstNotifyInfo.Count > 0)
                             {
-                                lstSubscriptions.ForEach((p) =>
+                                // A copy, so a Reg or UnReg on the UI thread can't break the walk.
+                                lstSubscriptions.ToList().ForEach((p) =>
                                 {
                                     syncContext.Post((d) =>
                                     {
@@ -169,6 +170,7 @@ namespace Utility
         {
             if (m_timer != null)
                 m_timer.Dispose();
+            m_timer = null;
         }
 
         /// <summary>

@@ -103,15 +103,14 @@ namespace Utility
             try
             {
 
-                // Any failure here is ignored and not logged.
                 var str = Global.ToJsJson(lst);
                 if (!Directory.Exists(root))
                     Directory.CreateDirectory(root);
                 File.WriteAllText(System.IO.Path.Combine(root, "BCarSource"), str);
             }
-            catch
+            catch (Exception ex)
             {
-
+                Log.Error(typeof(LocalCarsManage), ex);
             }
         }
     }

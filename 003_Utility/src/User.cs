@@ -541,8 +541,8 @@ namespace Utility
             {
                 var url = ConfigOpts.GetKeyOfValue("loginUrl");
                 // A random number in the URL makes each request distinct, so a cached reply is not
-                // reused.
-                url = string.Format(url, username, password, new Random().NextDouble());
+                // reused. Name and password are URL-encoded, so '&' or '#' in them reach the site.
+                url = string.Format(url, HttpUtility.UrlEncode(username), HttpUtility.UrlEncode(password), new Random().NextDouble());
 
                 UserWebTool = new WebClientEx();
                 var data = UserWebTool.DownloadData(url);
@@ -734,8 +734,9 @@ namespace Utility
                 var url = ConfigOpts.GetKeyOfValue("userInfoUrl");
                 var pageStr = GetWebPageContent(url + "?t=" + GetRundom());
 
-                // There is no empty-page check here, so a failed fetch overwrites every
-                // salesperson field with the result of a failed match.
+                // A failed fetch, or a login that could not be renewed, gives an empty page: the
+                // salesperson fields keep their values and the call reports the failure.
+                if (pageStr == "") return false;
                 _lastlogintime = Global.getVaule("上次登录时间：</span><div class=\"framr\">(.+?)</div>", pageStr);
                 _salesman_name = Global.getVaule("<input name=\"dealer.salesman_name\" value=\"(.+?)\"type.+ />", pageStr);
                 _salesman_office = Global.getVaule("<input.+? value=\"(.*?)\" type=\"text\" id=\"userposition\" class=\"sel inpwid1\" />", pageStr);

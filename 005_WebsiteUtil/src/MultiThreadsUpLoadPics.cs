@@ -74,7 +74,16 @@ namespace WebsiteUtil
                                 GC.Collect();
                                 // Only the very first picture of the whole list is uploaded as the
                                 // page index.
-                                TBoolResult<T> result = UploadFile(subArr[j], ((int)p == 0 && j == 0));
+                                // A throwing upload counts as a failed try of this picture.
+                                TBoolResult<T> result = null;
+                                try
+                                {
+                                    result = UploadFile(subArr[j], ((int)p == 0 && j == 0));
+                                }
+                                catch (Exception ex)
+                                {
+                                    Log.Info(this.GetType(), ex);
+                                }
                                 if (result != null && result.Result)
                                 {
                                     // Workers add to the sorted dictionary concurrently, so every
@@ -111,10 +120,10 @@ namespace WebsiteUtil
 
                                 if (OnError != null)
                                 {
-                                    // With an OnError subscriber, one failed picture signals every
-                                    // handle and ends this chunk. Without a subscriber, the
-                                    // failure is recorded and the next picture is tried.
-                                    lstWaitHandle.ForEach(o => o.Set());
+                                    // With an OnError subscriber, one failed picture ends this
+                                    // chunk (the finally block signals its handle; the other
+                                    // chunks go on). Without a subscriber, the failure is recorded
+                                    // and the next picture is tried.
                                     OnError(subArr[j], new Exception(Global.GetErrorDesc(ErrorType.Invalid)));
                                     return;
                                 } 
@@ -123,8 +132,8 @@ namespace WebsiteUtil
                     }
                     catch(Exception ex)
                     {
-                        // An exception skips the rest of this chunk. The finally block still
-                        // signals.
+                        // An exception outside the upload (e.g. from a handler) skips the rest of
+                        // this chunk. The finally block still signals.
                         Log.Info(this.GetType(), ex);
                     }
                     finally

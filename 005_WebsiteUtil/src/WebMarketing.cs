@@ -54,7 +54,7 @@ namespace WebsiteUtil
             }
             catch (System.Exception ex)
             {                
-                Log.Error(this.GetType(), ex.InnerException == null ? "" : ex.InnerException.ToString() + ex.Message);
+                Log.Error(this.GetType(), ex);
             }
         }
 
@@ -179,11 +179,16 @@ namespace WebsiteUtil
             {
                 return this._webBrowser;
             }
-            // Every assignment adds the navigation handlers again, and a null value throws.
-            // Dispose detaches them only from the browser held at that time. Script error dialogs
-            // are suppressed so they can't stall the automated steps.
+            // The handlers move from the browser held before to the new one, so they are attached
+            // once; a null value throws. Script error dialogs are suppressed so they can't stall
+            // the automated steps.
             set
             {
+                if (this._webBrowser != null)
+                {
+                    this._webBrowser.Navigated -= WebBrowserNavigated;
+                    this._webBrowser.DocumentCompleted -= WebBrowserDocumentCompleted;
+                }
                 this._webBrowser = value;
                 this._webBrowser.ScriptErrorsSuppressed = true;
                 this._webBrowser.Navigated += WebBrowserNavigated;
@@ -297,7 +302,8 @@ namespace WebsiteUtil
                 var link = aHeader.GetAttribute("href");
                 if (!string.IsNullOrEmpty(link))
                 {
-                    if (!string.IsNullOrEmpty(siteUrl) && !link.StartsWith(siteUrl))
+                    // Only a relative link is put under siteUrl; an absolute one is kept as it is.
+                    if (!string.IsNullOrEmpty(siteUrl) && !link.StartsWith(siteUrl) && !link.Contains("://"))
                     {
                         link = string.Format("{0}/{1}", siteUrl.TrimEnd('/'), link.TrimStart('/'));
                     }

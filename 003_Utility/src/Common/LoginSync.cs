@@ -39,11 +39,12 @@ namespace Utility.Common
         /// </summary>	
         public void WaitOne()
         {
-            // The CompareExchange writes back the same value, so it acts only as a read of
-            // usedCount. Once usedCount reaches maxCount, callers wait for a pulse.
-            if (Interlocked.CompareExchange(ref usedCount, usedCount, maxCount) >= maxCount)
+            // The check, the count and the wait all happen under the lock, so no two callers pass
+            // on the same count and no Release falls between the check and the wait. Once
+            // usedCount reaches maxCount, callers wait for a pulse.
+            lock (this)
             {
-                lock (this)
+                if (usedCount >= maxCount)
                 {
                     // waitCount is only changed while holding the lock.
                     waitCount++;
@@ -52,12 +53,11 @@ namespace Utility.Common
                     //============当前线程被唤醒并重新获得互斥锁的控制权============	
                     waitCount--;
                 }
-
-            }
-            else
-            {
-                // Release never decrements usedCount. Only Reset brings it back to 0.
-                Interlocked.Increment(ref usedCount);
+                else
+                {
+                    // Release never decrements usedCount. Only Reset brings it back to 0.
+                    usedCount++;
+                }
             }
         }
 
@@ -67,10 +67,10 @@ namespace Utility.Common
         public void Release()
         {
             // When nobody is waiting, this does nothing, and the release is not kept for a later
-            // WaitOne.
-            if (Interlocked.CompareExchange(ref waitCount, waitCount, 0) > 0)
+            // WaitOne. waitCount is read under the lock that WaitOne counts under.
+            lock (this)
             {
-                lock (this)
+                if (waitCount > 0)
                 {
 
                     Monitor.Pulse(this);
@@ -91,9 +91,9 @@ namespace Utility.Common
         /// </summary>	
         public void ReleaseAll()
         {
-            if (Interlocked.CompareExchange(ref waitCount, waitCount, 0) > 0)
+            lock (this)
             {
-                lock (this)
+                if (waitCount > 0)
                 {
                     //把主控权交给等待队列，类似上面调用notify()后，留在轮番等待池内	
                     //注意释放控制权后本身也要去等待队列，等待自己被唤醒	

@@ -29,7 +29,7 @@ namespace Utility.Common
         /// <returns>GBK编码</returns>
         public static string UnicodeToGBK(string text)
         {
-            MatchCollection matches = GetCollection(text, @"\\u([\w]{4})");
+            MatchCollection matches = GetCollection(text, @"\\u([0-9a-f]{4})");
             if (matches != null && matches.Count > 0)
             {
                 var ator=matches.GetEnumerator();
@@ -77,7 +77,7 @@ namespace Utility.Common
         /// <returns></returns>
         public static bool IsEmail(string email)
         {
-            return Regex.IsMatch(email, @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"); 
+            return Regex.IsMatch(email, @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$"); 
         }
 
     }

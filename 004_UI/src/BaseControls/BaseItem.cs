@@ -35,10 +35,12 @@ namespace UI.BaseControls
         }
         protected override void OnPaint(PaintEventArgs e)
         {
-            using (Graphics g = e.Graphics)
+            // The event's Graphics belongs to the paint cycle: base.OnPaint and the Paint handlers
+            // still draw with it, so it is not disposed here.
+            Graphics g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+            using (Pen pen = new Pen(Color.Silver))
             {
-                g.SmoothingMode = SmoothingMode.HighQuality;
-                Pen pen = new Pen(Color.Silver);
                 pen.DashPattern = new float[] { 1, 2 };
                 // Dotted line along the bottom pixel row, starting 3 pixels in, so stacked items
                 // look separated.

@@ -107,14 +107,14 @@ namespace UI.BaseControls {
 
         protected override void OnPaint(PaintEventArgs e) {
             base.OnPaint(e);
-            using (Graphics g = e.Graphics) {
-                g.SmoothingMode = SmoothingMode.HighQuality;
-                using (Pen pen = new Pen(System.Drawing.Color.Silver)) {
-                    pen.DashPattern = new float[] { 1.0F, 2.0F };
-                    // Height - 1 is the last visible pixel row; the pattern gives 1 unit drawn and
-                    // 2 skipped.
-                    g.DrawLine(pen, 0, this.Height - 1, this.Width, this.Height - 1);
-                }
+            // Not disposed: a derived row's OnPaint goes on drawing with it after this returns.
+            Graphics g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+            using (Pen pen = new Pen(System.Drawing.Color.Silver)) {
+                pen.DashPattern = new float[] { 1.0F, 2.0F };
+                // Height - 1 is the last visible pixel row; the pattern gives 1 unit drawn and
+                // 2 skipped.
+                g.DrawLine(pen, 0, this.Height - 1, this.Width, this.Height - 1);
             }
         }
 

@@ -108,24 +108,24 @@ namespace UI.BaseControls
             {
                 throw new ArgumentException("数据源错误。");
             }
-            IList list = dataSource as IList;
+            // An IListSource, such as a data table, gives its rows through GetList.
+            IList list = dataSource is IListSource ? ((IListSource)dataSource).GetList() : dataSource as IList;
             if (list == null || list.Count == 0)
                 return;
             for (int i = 0; i < list.Count; i++)
             {
                 object item = list[i];
-                Type itemtype = item.GetType();
-                // Every public property is passed by name as a string; null values become empty
-                // strings.
-                PropertyInfo[] pis = itemtype.GetProperties();
+                // Every public property (for a data row, every column) is passed by name as a
+                // string; null values become empty strings.
+                PropertyDescriptorCollection pis = TypeDescriptor.GetProperties(item);
                 // ItemType needs a public parameterless constructor; an instance that is not an
                 // ItemBase is skipped without error.
                 ItemBase ctrl = ItemType.Assembly.CreateInstance(ItemType.FullName) as ItemBase;
                 if (ctrl == null)
                     continue;
-                foreach (PropertyInfo pi in pis)
+                foreach (PropertyDescriptor pi in pis)
                 {
-                    object o = pi.GetValue(item, null);
+                    object o = pi.GetValue(item);
                     string v = o == null ? string.Empty : o.ToString();
                     ctrl.SetPropertyValue(pi.Name, v);
                 }
@@ -140,15 +140,13 @@ namespace UI.BaseControls
 
         private void pnl_ColumnHeader_Paint(object sender, PaintEventArgs e)
         {
-            using (Graphics g = e.Graphics)
+            Graphics g = e.Graphics;
+            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+            using (Pen p = new Pen(Color.Silver))
             {
-                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                using (Pen p = new Pen(Color.Silver))
-                {
-                    Control ctrl = sender as Control;
-                    g.DrawLine(p, 0, 1, ctrl.Width, 1);
-                    g.DrawLine(p, 0, ctrl.Height - 1, ctrl.Width, ctrl.Height - 1);
-                }
+                Control ctrl = sender as Control;
+                g.DrawLine(p, 0, 1, ctrl.Width, 1);
+                g.DrawLine(p, 0, ctrl.Height - 1, ctrl.Width, ctrl.Height - 1);
             }
         }
     }

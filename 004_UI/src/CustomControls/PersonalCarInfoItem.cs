@@ -72,7 +72,8 @@ namespace UI.CustomControls {
                 // Errors from the dialog are logged rather than shown.
                 PersonalCarInfo info = this.Tag as PersonalCarInfo;
                 if (info == null) return;
-                new FormViewCarInfo(info.Id) { Text = "全网个人车源详情页" }.ShowDialog();
+                using (var form = new FormViewCarInfo(info.Id) { Text = "全网个人车源详情页" })
+                    form.ShowDialog();
             }
             catch (Exception ex) {
                 Log.Error(this.GetType(), ex);

@@ -26,6 +26,7 @@ namespace UI.CustomControls
         private Label lblPhone;
         private BrandQueryCondition brandQueryCondition = null;
         private QueryPersonalCarInfoEventArgs queryArgs = null;
+        private int lastQuery = 0;
         private Hashtable clnPerHalve = new Hashtable();
         private SortedList<int, Control> ctlSList = new SortedList<int, Control>();
         private int pageItemCount = 20;
@@ -232,6 +233,8 @@ namespace UI.CustomControls
                 // Captured on the calling thread, so this must be called from the UI thread for
                 // Post to bind results there.
                 SynchronizationContext syncContext = SynchronizationContext.Current;
+                // Only the newest query's reply is bound; an older one that arrives later is dropped.
+                int query = ++lastQuery;
 
                 ShowLoading();
 
@@ -260,6 +263,7 @@ namespace UI.CustomControls
                                                          // so they are set back on the captured UI context.
                                                          syncContext.Post(delegate
                                                                               {
+                                                                                  if (query != lastQuery) return;
                                                                                   PageControl.TotalCount = result.TotalCount;
                                                                                   this.DataSource = result.Data;
                                                                               }, null);

@@ -131,12 +131,12 @@ namespace UI.CustomControls
         /// </summary>
         private void SetPageCount()
         {
-            // A zero page size or zero total leaves pageCount at its previous value, and the
-            // division below is never reached.
-            if (this.pageItemCount.Equals(0) || this.totalCount.Equals(0)) return;
+            // A zero page size leaves pageCount at its previous value, and the division below is
+            // never reached.
+            if (this.pageItemCount.Equals(0)) return;
             // Rounds up, so a partial last page still counts. For example, 45 records at 20 per
-            // page gives 2 + 1 = 3 pages, and 40 records gives 2.
-            this.pageCount = this.totalCount / this.pageItemCount + (this.totalCount % this.pageItemCount > 0 ? 1 : 0);
+            // page gives 2 + 1 = 3 pages, and 40 records gives 2; no records gives 1, as Reset.
+            this.pageCount = Math.Max(1, this.totalCount / this.pageItemCount + (this.totalCount % this.pageItemCount > 0 ? 1 : 0));
         }
 
         /// <summary>
@@ -264,12 +264,11 @@ namespace UI.CustomControls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            using (var graph = e.Graphics)
-            {
-                graph.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                // Draws a one-pixel light-blue rule along the top edge across the full width.
-                graph.DrawLine(new System.Drawing.Pen(System.Drawing.Color.FromArgb(204, 217, 234)), new System.Drawing.Point(0, 1), new System.Drawing.Point(this.Width, 1));
-            }
+            var graph = e.Graphics;
+            graph.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+            // Draws a one-pixel light-blue rule along the top edge across the full width.
+            using (var pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(204, 217, 234)))
+                graph.DrawLine(pen, new System.Drawing.Point(0, 1), new System.Drawing.Point(this.Width, 1));
         }
 
         protected override void Dispose(bool disposing)

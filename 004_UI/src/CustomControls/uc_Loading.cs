@@ -20,8 +20,9 @@ namespace UI.CustomControls
             set
             {
                 lblText.Text = value;
-                // The label autosizes, so the control resizes to fit icon plus new text.
-                this.Width = lblText.Width + picLoading.Width;
+                // The label autosizes, so the control resizes to the label's right edge: icon, gap
+                // and new text.
+                this.Width = lblText.Right;
             }
         }
     }

@@ -32,6 +32,7 @@ namespace UI.CustomControls
                 }
                 else
                 {
+                    chk_WebSite.Visible = true;
                     chk_WebSite.Name = _ws.SimplifyName;
                     chk_WebSite.Text = _ws.Name;
                     cmb_Accounts.DataSource = _ws.lstAccount;

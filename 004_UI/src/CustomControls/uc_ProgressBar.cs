@@ -11,6 +11,7 @@ namespace UI.CustomControls
         private int currentStep = 0;
         private int maximumVar = 100;
         private float progressValue = 0F;
+        private float valueVar = 0F;
 
         public uc_ProgressBar()
         {
@@ -42,9 +43,11 @@ namespace UI.CustomControls
         }
         public float Value
         {
-            get { return progressValue; }
+            get { return valueVar; }
             set
             {
+                valueVar = value;
+                // progressValue is the filled width in pixels.
                 // Zero is handled apart so that Maximum / 0 is never divided into Width.
                 if (value == 0)
                     progressValue = 0;
@@ -69,14 +72,16 @@ namespace UI.CustomControls
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
             // draw background
-            g.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+            using (var brush = new SolidBrush(BackColor))
+                g.FillRectangle(brush, ClientRectangle);
             using (var pen = new Pen(BackColor))
             {
                 g.DrawRectangle(pen, ClientRectangle);
             }
 
             // draw foreground
-            g.FillRectangle(new SolidBrush(ForeColor), new RectangleF(0, 0, this.progressValue, this.Height));
+            using (var brush = new SolidBrush(ForeColor))
+                g.FillRectangle(brush, new RectangleF(0, 0, this.progressValue, this.Height));
         }
 
         #endregion

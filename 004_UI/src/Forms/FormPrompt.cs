@@ -104,9 +104,13 @@ namespace UI.Forms
                 initScrollTop = html[0].ScrollTop;
             }
             // Removing first means repeated Init calls leave a single subscription. A new delegate
-            // for the same method and target compares equal, so the remove works.
-            _webBrowser.Document.Window.Scroll -= new HtmlElementEventHandler(Window_Scroll);
-            _webBrowser.Document.Window.Scroll += new HtmlElementEventHandler(Window_Scroll);
+            // for the same method and target compares equal, so the remove works. Without a
+            // browser there is no page to follow.
+            if (_webBrowser != null)
+            {
+                _webBrowser.Document.Window.Scroll -= new HtmlElementEventHandler(Window_Scroll);
+                _webBrowser.Document.Window.Scroll += new HtmlElementEventHandler(Window_Scroll);
+            }
             
             _info = info;
             _website = info.Website;
@@ -247,7 +251,8 @@ namespace UI.Forms
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // Unsubscribes so a closed prompt no longer reacts to page scrolling.
-            _webBrowser.Document.Window.Scroll -= new HtmlElementEventHandler(Window_Scroll);
+            if (_webBrowser != null)
+                _webBrowser.Document.Window.Scroll -= new HtmlElementEventHandler(Window_Scroll);
             base.OnClosing(e);
         }
        
@@ -263,11 +268,10 @@ namespace UI.Forms
             {
                 using (GraphicsPath path = createPath(rect))
                 {
-                    using (Graphics graph = e.Graphics)
-                    {
-                        graph.SmoothingMode = SmoothingMode.AntiAlias;
-                        graph.DrawPath(pen, path);
-                    }
+                    // The event's Graphics is the paint cycle's, so it is not disposed here.
+                    Graphics graph = e.Graphics;
+                    graph.SmoothingMode = SmoothingMode.AntiAlias;
+                    graph.DrawPath(pen, path);
                 }
             }
         }

@@ -101,7 +101,8 @@ namespace UI.Forms
 
             // Width-1 and Height-1 because DrawRectangle covers one pixel more than its size; this
             // keeps the right and bottom edges visible.
-            g.DrawRectangle(new Pen(Color.FromArgb(24, 169, 236)), new Rectangle(0, 0, Width - 1, Height - 1));
+            using (var pen = new Pen(Color.FromArgb(24, 169, 236)))
+                g.DrawRectangle(pen, new Rectangle(0, 0, Width - 1, Height - 1));
 
             base.OnPaint(e);
         }

@@ -427,11 +427,12 @@ namespace Utility.Data.WebSite
         public static bool DeleteAccount(int websiteId)
         {
             try {
-                // Calls type 3 with the row id and websiteId 0. This always returns true; failures
-                // are only logged.
+                // Calls type 3 with the row id and websiteId 0. A failed request is logged and
+                // gives false.
                 UserConfigManager(websiteId, 0, "", 3);
             } catch (Exception e) {
                 Log.Error(typeof(UserConfigWebSites), e + "删除用户信息错误");
+                return false;
             }
             return true;
         }
@@ -457,7 +458,7 @@ namespace Utility.Data.WebSite
             return Flag;
         }
 
-        public static void saveAccountSet(int index, int websiteid, Account account, bool flg)
+        public static bool saveAccountSet(int index, int websiteid, Account account, bool flg)
         {
             try {
                 if (account != null) {
@@ -475,11 +476,12 @@ namespace Utility.Data.WebSite
                     } else {
                         UserConfigManager(0, websiteid, accountConfstr, 1);
                     }
-
+                    return true;
                 }
             } catch (Exception ex) {
                 Log.Error(typeof(UserConfigWebSites), ex + "添加用户信息错误");
             }
+            return false;
         }
 
         /// <summary>
@@ -556,7 +558,7 @@ namespace Utility.Data.WebSite
                                         // name, decrypted password and dealer type all match
                                         // exactly; a difference in any one of them sends it again
                                         // as a new record.
-                                        WebsiteInfo exp = temp.Find(k => k._Account.Name.Equals(w.Attribute("name").Value) && k._Account.Password.Equals(GetPwd(w.Attribute("password").Value)) && k._Account.DealerType.Equals(w.Attribute("dealertype").Value));
+                                        WebsiteInfo exp = temp.Find(k => k._Account != null && string.Equals(k._Account.Name, w.Attribute("name").Value) && string.Equals(k._Account.Password, GetPwd(w.Attribute("password").Value)) && string.Equals(k._Account.DealerType, w.Attribute("dealertype").Value));
                                         if (exp == null) {
                                             XElement _account = new XElement("site", w);
                                             UserConfigWebSites.UserConfigManager(0, websiteInfo.Id, _account.ToString(), 1);

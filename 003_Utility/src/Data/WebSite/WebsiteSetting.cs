@@ -108,14 +108,14 @@ namespace Utility
         public static Dictionary<string,string> CheckSalesWebsiteDict=new Dictionary<string,string>();
 
         /// <summary>
-        /// The getter reads through _AccountListClass and returns null when that is null. The
-        /// setter writes only the private account field.
+        /// The getter gives the account assigned through the setter, else the one read through
+        /// _AccountListClass, else null.
         /// </summary>
         public Account _Account
         {
             get
             {
-                return _AccountListClass == null ? null : _AccountListClass.Account;
+                return account ?? (_AccountListClass == null ? null : _AccountListClass.Account);
             }
             set
             {
