@@ -72,12 +72,12 @@ namespace WebsiteUtil
                             while (count-- > 0)
                             {
                                 GC.Collect();
-                                // Only the very first picture of the whole list is uploaded as the
-                                // page index.
                                 // A throwing upload counts as a failed try of this picture.
                                 TBoolResult<T> result = null;
                                 try
                                 {
+                                    // Only the very first picture of the whole list is uploaded
+                                    // as the page index.
                                     result = UploadFile(subArr[j], ((int)p == 0 && j == 0));
                                 }
                                 catch (Exception ex)
