@@ -130,10 +130,8 @@ namespace AutoUpdate
                 localFileList.Add(localFileName);
                 localFileList.Add(localFileVer);
             }
-            int iCnt = 0;
             for (int i = 0; i < serverFilesNodeList.Count; i++)
             {
-                string[] strArr = new string[3];
                 XmlNode node = serverFilesNodeList.Item(i);
                 if (node == null)
                     continue;
@@ -155,7 +153,6 @@ namespace AutoUpdate
                         {
                             updatelist.Add(new KeyValuePair<string, string>(serverFileName, serverFileVer));
                         }
-                        iCnt++;
                         continue;
                     }
                 }
@@ -172,7 +169,6 @@ namespace AutoUpdate
                         {
                             updatelist.Add(new KeyValuePair<string, string>(serverFileName, serverFileVer));
                         }
-                        iCnt++;
                     }
                 }
             }
@@ -232,11 +228,11 @@ namespace AutoUpdate
             string savefileName = downpath + "/UpdateList.xml";
 
 
-            HttpWebRequest p = (HttpWebRequest)HttpWebRequest.Create(UpdaterUrl);
+            HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(UpdaterUrl);
 
-            p.AllowAutoRedirect = false;
+            request.AllowAutoRedirect = false;
 
-            using (HttpWebResponse response = (HttpWebResponse)p.GetResponse())
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             {
                 //读取网页内容信息(xml文件)
                 string xmlContent = ReadResponse(response, Encoding.GetEncoding("gbk"));

@@ -21,7 +21,7 @@ namespace AutoUpdate
         private bool isSuccessUpDate = false;
         private string errorMsg = "更新失败，请重试!";
         private string serverVer = null;
-        private AutoResetEvent auto = new AutoResetEvent(false);
+        private AutoResetEvent fileDownloaded = new AutoResetEvent(false);
         public FrmUpdate()
         {
             InitializeComponent();
@@ -124,16 +124,13 @@ namespace AutoUpdate
 
        private  void DownUpdateFile()
         {
-            MethodInvoker mi = null;
             try
             {
 
             // ReSharper disable once ConvertIfStatementToConditionalTernaryExpression
             if (this.InvokeRequired)
             {
-                if (mi == null)
-                    mi = () => this._pbCurrentProcess.Maximum = 100;
-                this.Invoke(mi);
+                this.Invoke((MethodInvoker)(() => this._pbCurrentProcess.Maximum = 100));
             }
             else
             {
@@ -169,7 +166,7 @@ namespace AutoUpdate
                     }
 
                     wc.DownloadFileAsync(new Uri(from), to, from);
-                    auto.WaitOne();
+                    fileDownloaded.WaitOne();
                 }
                 //下载完成
                 DownFinish();
@@ -188,7 +185,6 @@ namespace AutoUpdate
 
        void wc_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
        {
-           MethodInvoker mi = null;
            try
            {
                if (e.Error != null)
@@ -198,18 +194,13 @@ namespace AutoUpdate
                // ReSharper disable once ConvertIfStatementToConditionalTernaryExpression
                if (this.InvokeRequired)
                {
-                   if (mi == null)
-                       mi = delegate
-                       {
-                           fileDownloadCompleted();
-                       };
-                   this.Invoke(mi);
+                   this.Invoke((MethodInvoker)fileDownloadCompleted);
                }
                else
                {
                    fileDownloadCompleted();
                }
-               auto.Set();
+               fileDownloaded.Set();
            }
            catch (Exception ex)
            {
@@ -220,13 +211,10 @@ namespace AutoUpdate
 
        void wc_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
        {
-           MethodInvoker mi = null;
            // ReSharper disable once ConvertIfStatementToConditionalTernaryExpression
            if (this.InvokeRequired)
            {
-               if (mi == null)
-                   mi = () => this.progressChanged(e);
-               this.Invoke(mi);
+               this.Invoke((MethodInvoker)(() => this.progressChanged(e)));
            }
            else
            {

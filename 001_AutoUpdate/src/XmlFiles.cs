@@ -26,8 +26,7 @@ namespace AutoUpdate
         /// <param name="xPath">XPath</param>
         public XmlNode FindNode(string xPath)
         {
-            XmlNode node = this.SelectSingleNode(xPath);
-            return node;
+            return this.SelectSingleNode(xPath);
         }
 
         /// <summary>
@@ -49,8 +48,7 @@ namespace AutoUpdate
             XmlNode node = this.SelectSingleNode(xPath);
             if (node == null)
                 return null;
-            XmlNodeList nodelist = node.ChildNodes;
-            return nodelist;
+            return node.ChildNodes;
         }
     }
 }
