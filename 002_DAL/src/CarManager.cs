@@ -37,8 +37,8 @@ namespace DAL
                         JObject jsonResult = JObject.Parse(html);
                         // Success is STATUS exactly "0"; a missing STATUS counts as failure, not
                         // as success.
-                        var hasId = jsonResult["STATUS"] != null && "0".Equals(jsonResult["STATUS"].Value<string>());
-                        if (hasId)
+                        var isSucceed = jsonResult["STATUS"] != null && "0".Equals(jsonResult["STATUS"].Value<string>());
+                        if (isSucceed)
                         {
                             // Throws if STATUS is "0" but ID is absent; the catch below then logs
                             // it as a parse failure and the car stays unchanged.
@@ -55,8 +55,8 @@ namespace DAL
 
                         // ERRCODE "100" is the only failure mapped to a typed error; every other
                         // reply falls through to the generic failure.
-                        var errCode = jsonResult["ERRCODE"] != null && "100".Equals(jsonResult["ERRCODE"].Value<string>());
-                        if (errCode)
+                        var exceedLimit = jsonResult["ERRCODE"] != null && "100".Equals(jsonResult["ERRCODE"].Value<string>());
+                        if (exceedLimit)
                         {
                             result.Result = false;
                             result.ErrorType = ErrorType.ExceedLimitMaxCarCount;
@@ -118,8 +118,8 @@ namespace DAL
                             return result;
                         }
 
-                        var errCode = jsonResult["ERRCODE"] != null && "100".Equals(jsonResult["ERRCODE"].Value<string>());
-                        if (errCode)
+                        var exceedLimit = jsonResult["ERRCODE"] != null && "100".Equals(jsonResult["ERRCODE"].Value<string>());
+                        if (exceedLimit)
                         {
                             result.Result = false;
                             result.ErrorType = ErrorType.ExceedLimitMaxCarCount;
@@ -233,8 +233,8 @@ namespace DAL
                         return result;
                     }
 
-                    var errCode = jsonResult["ERRCODE"] != null && "100".Equals(jsonResult["ERRCODE"].Value<string>());
-                    if (errCode)
+                    var exceedLimit = jsonResult["ERRCODE"] != null && "100".Equals(jsonResult["ERRCODE"].Value<string>());
+                    if (exceedLimit)
                     {
                         result.Result = false;
                         result.ErrorType = ErrorType.ExceedLimitMaxCarCount;

@@ -37,8 +37,7 @@ namespace DAL
                     // The service replies in GBK; decoding as UTF-8 would garble any Chinese text
                     // in the reply.
                     var html = System.Text.Encoding.GetEncoding("gbk").GetString(data);
-                    var jsonResult = Global.FromJsonTo<CarPriceRangeInfo>(html);
-                    return jsonResult;
+                    return Global.FromJsonTo<CarPriceRangeInfo>(html);
                 }
             }
             catch { }

@@ -25,9 +25,8 @@ namespace DAL
                 using (var wc = WebClientEx.GetInstance())
                 {
                     // The reply is read with the client's default encoding, not GBK.
-                    var result = wc.DownloadString(url);
-                    var sjson = Global.FromJsonTo<Result>(result);
-                    return sjson;
+                    var json = wc.DownloadString(url);
+                    return Global.FromJsonTo<Result>(json);
                 }
             }
             catch (Exception ex)
@@ -53,8 +52,7 @@ namespace DAL
                 {
                     byte[] bytes = wc.UploadValues(url, "post", param);
                     string html = Encoding.GetEncoding("gbk").GetString(bytes);
-                    var sjson = Global.FromJsonTo<FeedbackMessage>(html);
-                    return sjson;
+                    return Global.FromJsonTo<FeedbackMessage>(html);
                 }
             }
             catch (Exception ex)

@@ -20,8 +20,7 @@ namespace DAL
                 using (var wc = new WebClientEx())
                 {
                     var json = wc.DownloadString(url);
-                    var sjson = Global.FromJsonTo<UpdateInfoJson>(json);
-                    return sjson;
+                    return Global.FromJsonTo<UpdateInfoJson>(json);
                 }
             }
             catch (Exception)

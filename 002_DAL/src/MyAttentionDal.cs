@@ -41,8 +41,7 @@ namespace DAL
                 {
                     byte[] bytes = wc.UploadValues(url, "post", param);
                     string html = Encoding.GetEncoding("gbk").GetString(bytes);
-                    var sjson = Global.FromJsonTo<MyAttentionInfoJson>(html);
-                    return sjson;
+                    return Global.FromJsonTo<MyAttentionInfoJson>(html);
                 }
             }
             catch (Exception)

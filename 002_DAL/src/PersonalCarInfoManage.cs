@@ -36,8 +36,7 @@ namespace DAL
                     param.Add("key8", ((int)(args.CHDPrice)).ToString());
                     byte[] bytes = wc.UploadValues(url, param);
                     string html = Encoding.GetEncoding("gbk").GetString(bytes);
-                    var sjson = Global.FromJsonTo<PersonalCarInfoResult>(html);
-                    return sjson;
+                    return Global.FromJsonTo<PersonalCarInfoResult>(html);
                 }
             }
             catch (Exception ex)
