@@ -167,7 +167,7 @@ namespace Utility
             unsafe
             {
                 byte* ptr = (byte*)(bmp.Scan0.ToPointer());
-                byte* p; byte* pixel;
+                byte* p;
                 for (int i = 0; i < h; i++)
                 {
                     for (int j = 0; j < w; j++)

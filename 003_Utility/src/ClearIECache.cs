@@ -134,10 +134,10 @@ namespace Utility
                 // capacity before every fetch.
                 iEntryInfoSize = iBufferSize;
 
-                string str = Marshal.PtrToStringAnsi(oCacheEntryInfo.lpszSourceUrlName);
+                string sourceUrl = Marshal.PtrToStringAnsi(oCacheEntryInfo.lpszSourceUrlName);
                 // A plain substring test, so hostName also matches when it appears in the path or
                 // query. Entries with bit 0x00100000 set are kept.
-                if (str.IndexOf(hostName) != -1
+                if (sourceUrl.IndexOf(hostName) != -1
                     && (oCacheEntryInfo.CacheEntryType & 0x00100000) == 0)
                 {
                     retVal = DeleteUrlCacheEntry(oCacheEntryInfo.lpszSourceUrlName);

@@ -60,7 +60,7 @@ namespace Utility
             // touched DataWatcher. If that thread had no context, Post throws and the error is
             // only logged.
             var syncContext = SynchronizationContext.Current;
-            TimerCallback t = new TimerCallback(o =>
+            TimerCallback callback = new TimerCallback(o =>
             {
                 try
                 {
@@ -68,8 +68,7 @@ namespace Utility
                     // With no subscribers the tick does nothing, so the server is not polled.
                     if (lstSubscriptions != null && lstSubscriptions.Count > 0)
                     {
-                        string currentTag = tag;
-                        string url = string.Format(urlTemplate, currentTag);
+                        string url = string.Format(urlTemplate, tag);
                         string json = string.Empty;
                         using (WebClientEx webCli = WebClientEx.GetInstance())
                         {
@@ -122,8 +121,7 @@ namespace Utility
                                 {
                                     syncContext.Post((d) =>
                                     {
-                                        IDataChanged s = p;
-                                        s.onChanged(notifyInfo.lstNotifyInfo);
+                                        p.onChanged(notifyInfo.lstNotifyInfo);
                                     }, null);
                                 });
                             }
@@ -137,7 +135,7 @@ namespace Utility
             });
 
             // A due time of Infinite means no tick runs until Reset or Change starts the timer.
-            m_timer = new Timer(t, null, Timeout.Infinite, m_Interval);
+            m_timer = new Timer(callback, null, Timeout.Infinite, m_Interval);
         }
 
         public static bool Reset()

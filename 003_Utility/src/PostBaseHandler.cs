@@ -100,15 +100,15 @@ namespace Utility
             if (codeStr == null) return null;
             try
             {
-                var objRet = Jscript.hex_md5(codeStr);
-                if (objRet!=null)
+                var hash = Jscript.hex_md5(codeStr);
+                if (hash!=null)
                 {
-                    return objRet.ToString();
+                    return hash;
                 }
             }
             catch(Exception ex)
             {
-                Log.Error((Type)null, ex + "获取MD5失败");
+                Log.Error(null, ex + "获取MD5失败");
             }
             return null;
         }

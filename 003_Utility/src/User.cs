@@ -452,11 +452,10 @@ namespace Utility
         {
             get
             {
-                var dictionary = new Dictionary<int, string>()
+                return new Dictionary<int, string>()
                                  {
                                      {1, "个人"},
                                  };
-                return dictionary;
             }
         }
 
@@ -688,10 +687,10 @@ namespace Utility
                     _com_shortname = Global.getVaule("<input.+?value=\"(.*?)\".+?id=\"dealerCom_shortname\".+?/>", pageStr);
                     // Only a checked dealer.type input is read. Without a match, _dealertype keeps
                     // its previous value.
-                    var d4s = Global.getVaule("<input.+?name=\"dealer.type\".+?value=\"(\\d+)\".+?checked.+?/>", pageStr);
-                    if (d4s != "")
+                    var dealerTypeText = Global.getVaule("<input.+?name=\"dealer.type\".+?value=\"(\\d+)\".+?checked.+?/>", pageStr);
+                    if (dealerTypeText != "")
                     {
-                        _dealertype = int.Parse(d4s);
+                        _dealertype = int.Parse(dealerTypeText);
                     }
                     headerBrand = 0;
                     headerModel = 0;
@@ -860,8 +859,7 @@ namespace Utility
                 using (var wc = WebClientEx.GetInstance())
                 {
                     var result = wc.UploadValues(url, "post", nvc);
-                    string response = Encoding.GetEncoding("gbk").GetString(result);
-                    return response;
+                    return Encoding.GetEncoding("gbk").GetString(result);
                 }
             }
             catch (Exception ex)
@@ -879,7 +877,7 @@ namespace Utility
         public string GetRundom()
         {
             Random rd = new Random();
-            return ((double)rd.NextDouble() * 10000).ToString();
+            return (rd.NextDouble() * 10000).ToString();
         }
     }
 }

@@ -18,8 +18,7 @@ namespace Utility.Common
         public static MatchCollection GetCollection(string input, string pattern)
         {
             // Case-insensitive. A null input or pattern throws ArgumentNullException.
-            MatchCollection matches = Regex.Matches(input, pattern,RegexOptions.IgnoreCase);
-            return matches;
+            return Regex.Matches(input, pattern,RegexOptions.IgnoreCase);
         }
 
         /// <summary>

@@ -24,17 +24,17 @@ namespace Utility.Common
         /// </summary>
         private IMarkupContainer2 GetMarkupContainer()
         {
-            object comObj1 = webBrowser.Document.DomDocument;
-            IntPtr pUnk = Marshal.GetIUnknownForObject(comObj1);
-            IntPtr pComObj2 = IntPtr.Zero;
+            object domDocument = webBrowser.Document.DomDocument;
+            IntPtr pUnk = Marshal.GetIUnknownForObject(domDocument);
+            IntPtr pMarkupContainer = IntPtr.Zero;
 
-            Marshal.QueryInterface(pUnk, ref IMarkupContainer2GUID, out pComObj2);
-            object comObj2 = Marshal.GetUniqueObjectForIUnknown(pComObj2);
+            Marshal.QueryInterface(pUnk, ref IMarkupContainer2GUID, out pMarkupContainer);
+            object markupContainerObject = Marshal.GetUniqueObjectForIUnknown(pMarkupContainer);
 
             Marshal.Release(pUnk);
-            Marshal.Release(pComObj2);
+            Marshal.Release(pMarkupContainer);
 
-            return (IMarkupContainer2)comObj2;
+            return (IMarkupContainer2)markupContainerObject;
         }
 
         private IMarkupContainer2 GetMarkupContainer2()

@@ -5,7 +5,7 @@ namespace Utility.Data.CarData
 {
     public class PersonalCarInfoResult : Result
     {
-        List<PersonalCarInfo> rl;
+        List<PersonalCarInfo> data;
         /// <summary>
         /// The JSON keys cars and TOTAL differ from the property names. TotalCount comes from the
         /// response, not from Data.Count.
@@ -13,15 +13,15 @@ namespace Utility.Data.CarData
         [JsonProperty("cars")]
         public List<PersonalCarInfo> Data
         {
-            get { return rl; }
-            set { rl = value; }
+            get { return data; }
+            set { data = value; }
         }
-        int rm;
+        int totalCount;
         [JsonProperty("TOTAL")]
         public int TotalCount
         {
-            get { return rm; }
-            set { rm = value; }
+            get { return totalCount; }
+            set { totalCount = value; }
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Utility.Data.WebSite
             // Message is ignored.
             get
             {
-                if (ErrorType != null && ErrorType != null)
+                if (ErrorType != null)
                 {
                     return Global.GetErrorDesc(ErrorType.Value);
                 }

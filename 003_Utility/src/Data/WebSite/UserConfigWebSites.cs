@@ -40,8 +40,8 @@ namespace Utility.Data.WebSite
         {
             get
             {
-                User tu = Global.GetCurrentUser();
-                if (tu == null) {
+                User currentUser = Global.GetCurrentUser();
+                if (currentUser == null) {
                     //未登录，本地无账户信息
                     return null;
                 }
@@ -60,8 +60,8 @@ namespace Utility.Data.WebSite
         /// </summary>
         public static void updateUserConfig()
         {
-            User tu = Global.GetCurrentUser();
-            XElement userEle = GetUserConfigElement(tu.user_passport);
+            User currentUser = Global.GetCurrentUser();
+            XElement userEle = GetUserConfigElement(currentUser.user_passport);
             if (userEle == null) return;
             XAttribute verAttr = userEle.Attributes().FirstOrDefault(p => p.Name.LocalName.Equals("ver"));
             // A missing or different ver attribute means the old layout: the user element is
@@ -75,7 +75,7 @@ namespace Utility.Data.WebSite
                 // available to rebuild the user and upload contacts.
                 userEle.Remove();
                 //account密码加密
-                createUserElement(xdoc, tu.user_passport, webSites);
+                createUserElement(xdoc, currentUser.user_passport, webSites);
                 xdoc.Save(UserConfigPath);
                 // Clears the cached value stored under this key so the next read does not return
                 // data from before the upgrade.
@@ -218,7 +218,7 @@ namespace Utility.Data.WebSite
 
             //一共10个客户，上传过的不删除，已满10个则报错
             List<SaleInfo> salesCache = Sale.CachedData.SalesData;
-            if (salesCache != null && salesCache != null && salesCache.Count > 0) {
+            if (salesCache != null && salesCache.Count > 0) {
                 List<SaleInfo> doingLst = new List<SaleInfo>();
                 foreach (SaleInfo info in salesLst) {
                     //不存在则添加
@@ -271,8 +271,7 @@ namespace Utility.Data.WebSite
 
             // Missing file or no user with this passport gives null; a file with no root element
             // would throw here.
-            XElement xElement = xdoc.Root.Elements("user").FirstOrDefault(p => (string)p.Attribute("passport") == uid);
-            return xElement;
+            return xdoc.Root.Elements("user").FirstOrDefault(p => (string)p.Attribute("passport") == uid);
         }
 
         /// <summary>
@@ -361,7 +360,6 @@ namespace Utility.Data.WebSite
             // replies this returns null. An exception is logged and returns null at once without
             // retrying.
             if (count == RetryCount) return null;
-            User tu = Global.GetCurrentUser();
             string getUserConfigUrl = ConfigOpts.GetKeyOfValue("initUserSource");
             string userCfgJsonData = string.Empty;
             UserConfig ret = new UserConfig();
@@ -444,8 +442,6 @@ namespace Utility.Data.WebSite
         /// </summary>
         public static bool UserConfigManager(int id, int websiteId, string configXml, int type)
         {
-            bool Flag = true;
-            User tu = Global.GetCurrentUser();
             System.Collections.Specialized.NameValueCollection nvc = new System.Collections.Specialized.NameValueCollection();
             string getUserConfigUrl = ConfigOpts.GetKeyOfValue("userInfoConfig");
             nvc.Add("key1", id.ToString());
@@ -453,9 +449,9 @@ namespace Utility.Data.WebSite
             nvc.Add("key3", HttpUtility.UrlEncode(configXml, Encoding.UTF8));
             nvc.Add("key4", type.ToString());
             using (WebClientEx client = WebClientEx.GetInstance()) {
-                byte[] data = client.UploadValues(getUserConfigUrl, "POST", nvc);
+                client.UploadValues(getUserConfigUrl, "POST", nvc);
             }
-            return Flag;
+            return true;
         }
 
         public static bool saveAccountSet(int index, int websiteid, Account account, bool flg)
@@ -510,11 +506,10 @@ namespace Utility.Data.WebSite
 
             WebsiteInfo websiteInfo;
             foreach (var item in _maketingInfoList) {
-                int temp = item.WebSiteID;
                 // Only the first configured entry with the same Website_id is looked up; each
                 // marketing item with a configured site adds one, so duplicate items are each
                 // counted.
-                websiteInfo = LstUserConfigWebSite.WebsiteList.FirstOrDefault(item2 => item2.Website_id == temp);
+                websiteInfo = LstUserConfigWebSite.WebsiteList.FirstOrDefault(item2 => item2.Website_id == item.WebSiteID);
                 if (websiteInfo != null) {
                     count++;
                 } else { continue; }
@@ -547,19 +542,19 @@ namespace Utility.Data.WebSite
                                 // simplifyname, ignoring case; the lookup goes through
                                 // LstUserConfigWebSite, which may download from the server the
                                 // first time.
-                                var temp = UserConfigWebSites.LstUserConfigWebSite.WebsiteList.FindAll(m =>
+                                var serverSites = UserConfigWebSites.LstUserConfigWebSite.WebsiteList.FindAll(m =>
                                 {
                                     return string.Equals(m.Name, p.Attribute("simplifyname").Value, StringComparison.OrdinalIgnoreCase);
                                 });
-                                if (temp != null && temp.Count > 0) {
+                                if (serverSites != null && serverSites.Count > 0) {
                                     customEleChild.ForEach(w =>
                                     {
                                         // An account counts as already on the server only when
                                         // name, decrypted password and dealer type all match
                                         // exactly; a difference in any one of them sends it again
                                         // as a new record.
-                                        WebsiteInfo exp = temp.Find(k => k._Account != null && string.Equals(k._Account.Name, w.Attribute("name").Value) && string.Equals(k._Account.Password, GetPwd(w.Attribute("password").Value)) && string.Equals(k._Account.DealerType, w.Attribute("dealertype").Value));
-                                        if (exp == null) {
+                                        WebsiteInfo existing = serverSites.Find(k => k._Account != null && string.Equals(k._Account.Name, w.Attribute("name").Value) && string.Equals(k._Account.Password, GetPwd(w.Attribute("password").Value)) && string.Equals(k._Account.DealerType, w.Attribute("dealertype").Value));
+                                        if (existing == null) {
                                             XElement _account = new XElement("site", w);
                                             UserConfigWebSites.UserConfigManager(0, websiteInfo.Id, _account.ToString(), 1);
                                         }
