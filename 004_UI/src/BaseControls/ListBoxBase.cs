@@ -27,11 +27,11 @@ namespace UI.BaseControls
             set { _ItemType = value; }
         }
 
-        Hashtable _ColumnPostList;
+        Hashtable _ColumnPosList;
         public Hashtable ColumnPosList
         {
-            get { return _ColumnPostList; }
-            set { _ColumnPostList = value; }
+            get { return _ColumnPosList; }
+            set { _ColumnPosList = value; }
         }
 
         /// <summary>

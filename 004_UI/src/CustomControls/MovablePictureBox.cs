@@ -56,27 +56,27 @@ namespace UI.CustomControls
                 // (100,50), press at (10,10) and cursor at (25,12) give (115,52).
                 pt.X = Location.X + (pt.X - mouseDownPt.X);
                 pt.Y = Location.Y + (pt.Y - mouseDownPt.Y);
-                int xx = 0;
-                int yy = 0;
+                int left = 0;
+                int top = 0;
                 // Clamp to the parent. Negative X or Y becomes 0, and the right and bottom checks
                 // run last, so they win when both apply.
                 if (pt.X > 0)
                 {
-                    xx = pt.X;
+                    left = pt.X;
                 }
                 if (pt.Y > 0)
                 {
-                    yy = pt.Y;
+                    top = pt.Y;
                 }
                 if (pt.X + Width > Parent.Width)
                 {
-                    xx = Parent.Width - Width;
+                    left = Parent.Width - Width;
                 }
                 if (pt.Y + Height > Parent.Height)
                 {
-                    yy = Parent.Height - Height;
+                    top = Parent.Height - Height;
                 }
-                Location = new Point(xx, yy);
+                Location = new Point(left, top);
             }
             base.OnMouseMove(e);
         }

@@ -27,7 +27,7 @@ namespace UI.CustomControls
         private BrandQueryCondition brandQueryCondition = null;
         private QueryPersonalCarInfoEventArgs queryArgs = null;
         private int lastQuery = 0;
-        private Hashtable clnPerHalve = new Hashtable();
+        private Hashtable columnWidthRatios = new Hashtable();
         private SortedList<int, Control> ctlSList = new SortedList<int, Control>();
         private int pageItemCount = 20;
 
@@ -42,7 +42,7 @@ namespace UI.CustomControls
 
         private void InitColumnList()
         {
-            clnPerHalve.Clear();
+            columnWidthRatios.Clear();
             ctlSList.Clear();
 
             // Only visible headers get a position and a width share; InitColumnPos reads the share
@@ -58,19 +58,19 @@ namespace UI.CustomControls
                 switch (ctl.Name)
                 {
                     case "lblCarInfo":
-                        clnPerHalve.Add(ctl.Name, 0.35f);
+                        columnWidthRatios.Add(ctl.Name, 0.35f);
                         break;
                     case "lblPrice":
-                        clnPerHalve.Add(ctl.Name, 0.05f);
+                        columnWidthRatios.Add(ctl.Name, 0.05f);
                         break;
                     case "lblDatetime":
-                        clnPerHalve.Add(ctl.Name, 0.15f);
+                        columnWidthRatios.Add(ctl.Name, 0.15f);
                         break;
                     case "lblOperate":
-                        clnPerHalve.Add(ctl.Name, 0.2f);
+                        columnWidthRatios.Add(ctl.Name, 0.2f);
                         break;
                     default:
-                        clnPerHalve.Add(ctl.Name, 0.09f);
+                        columnWidthRatios.Add(ctl.Name, 0.09f);
                         break;
                 }
             }
@@ -105,11 +105,11 @@ namespace UI.CustomControls
 
                 ColumnPosList.Add(i, ctlLeft);
 
-                float clnperHalve = (float)clnPerHalve[ctl.Name];
+                float widthRatio = (float)columnWidthRatios[ctl.Name];
                 // This width places the next column. At Width 832: lblCarInfo starts at 10 and is
                 // 5 + (int)(832 * 0.35) = 296 wide, so lblPrice starts at 306. It is then 5 + 41 =
                 // 46 wide, so lblSource starts at 352.
-                perColumnWidth = attachLeft + (int)((float)Width * clnperHalve);
+                perColumnWidth = attachLeft + (int)((float)Width * widthRatio);
             }
         }
 

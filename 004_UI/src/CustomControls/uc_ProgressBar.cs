@@ -10,7 +10,7 @@ namespace UI.CustomControls
     {
         private int currentStep = 0;
         private int maximumVar = 100;
-        private float progressValue = 0F;
+        private float progressWidth = 0F;
         private float valueVar = 0F;
 
         public uc_ProgressBar()
@@ -47,12 +47,12 @@ namespace UI.CustomControls
             set
             {
                 valueVar = value;
-                // progressValue is the filled width in pixels.
+                // progressWidth is the filled width in pixels.
                 // Zero is handled apart so that Maximum / 0 is never divided into Width.
                 if (value == 0)
-                    progressValue = 0;
+                    progressWidth = 0;
                 else
-                    progressValue = Width / ((float)Maximum / (float)value);
+                    progressWidth = Width / ((float)Maximum / value);
 
                 Refresh(); // redraw
             }
@@ -81,7 +81,7 @@ namespace UI.CustomControls
 
             // draw foreground
             using (var brush = new SolidBrush(ForeColor))
-                g.FillRectangle(brush, new RectangleF(0, 0, this.progressValue, this.Height));
+                g.FillRectangle(brush, new RectangleF(0, 0, this.progressWidth, this.Height));
         }
 
         #endregion
