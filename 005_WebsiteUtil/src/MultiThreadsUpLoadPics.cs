@@ -29,7 +29,7 @@ namespace WebsiteUtil
         public void UploadAllPics(ICollection<string> pics)
         {
             List<AutoResetEvent> lstWaitHandle = new List<AutoResetEvent>();
-            SortedDictionary<int, TBoolResult<T>> dic = new SortedDictionary<int, TBoolResult<T>>();
+            SortedDictionary<int, TBoolResult<T>> results = new SortedDictionary<int, TBoolResult<T>>();
 
             if (pics == null || pics.Count == 0)
             {
@@ -88,14 +88,14 @@ namespace WebsiteUtil
                                 {
                                     // Workers add to the sorted dictionary concurrently, so every
                                     // write is done under this lock.
-                                    Monitor.Enter(dic);
+                                    Monitor.Enter(results);
                                     try
                                     {
-                                        dic.Add(index, result);
+                                        results.Add(index, result);
                                     }
                                     finally
                                     {
-                                        Monitor.Exit(dic);
+                                        Monitor.Exit(results);
                                     }
 
                                     if (OnStateChanged != null)
@@ -108,14 +108,14 @@ namespace WebsiteUtil
 
                             if (count < 0)
                             {
-                                Monitor.Enter(dic);
+                                Monitor.Enter(results);
                                 try
                                 {
-                                    dic.Add(index, new TBoolResult<T>() { Result = false, Message = Global.GetErrorDesc(ErrorType.Invalid) });
+                                    results.Add(index, new TBoolResult<T>() { Result = false, Message = Global.GetErrorDesc(ErrorType.Invalid) });
                                 }
                                 finally
                                 {
-                                    Monitor.Exit(dic);
+                                    Monitor.Exit(results);
                                 }
 
                                 if (OnError != null)
@@ -144,11 +144,11 @@ namespace WebsiteUtil
                 }, i);
             }
 
-            foreach (AutoResetEvent o in lstWaitHandle)
+            foreach (AutoResetEvent waitHandle in lstWaitHandle)
             {
                 // Each handle is waited on for up to 3 minutes (180000 ms) in turn. A timeout is
                 // reported with an empty name, and completion still follows.
-                if (!o.WaitOne(1000 * 60 * 3, false))
+                if (!waitHandle.WaitOne(1000 * 60 * 3, false))
                 {
                     if (OnError != null)
                     {
@@ -159,7 +159,7 @@ namespace WebsiteUtil
 
             // Keys ascend in the original picture order. Failed pictures appear with Result false,
             // and unfinished ones may be absent.
-            if (OnCompleted != null) OnCompleted(dic);
+            if (OnCompleted != null) OnCompleted(results);
         }
     }
 }

@@ -323,10 +323,10 @@ namespace WebsiteUtil
             if (account == null)
                 return;
 
-            int userId = 0;
+            int accountId = 0;
             // Nothing is saved unless account.ID parses as an int. Name, password, shop link,
             // dealer type, contact and phone go into the copy; the id is passed separately.
-            if (int.TryParse(account.ID, out userId))
+            if (int.TryParse(account.ID, out accountId))
             {
                 Account shopAccount = new Account();
                 shopAccount.Name = account.Name;
@@ -336,7 +336,7 @@ namespace WebsiteUtil
                 shopAccount.DealerTypeName = account.DealerTypeName;
                 shopAccount.Contact = account.Contact;
                 shopAccount.TelNo = account.TelNo;
-                UserConfigWebSites.saveAccountSet(userId, 0, shopAccount, true);
+                UserConfigWebSites.saveAccountSet(accountId, 0, shopAccount, true);
             }
         }
 
