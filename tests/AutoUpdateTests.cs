@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 1: the real AutoUpdate.exe, run under Mono in a copy of its program folder, against the stand-in site.</summary>
+    /// <summary>The updater: the real AutoUpdate.exe, run under Mono in a copy of its program folder, against the stand-in site.</summary>
     [Collection("site")]
     public class AutoUpdateTests
     {
