@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The library jobs that talk to the dealer website (issue 3), run against the stand-in site.
+    /// The library jobs that talk to the dealer website, run against the stand-in site.
     /// Each test logs in itself and undoes what would change another test's start.
     /// </summary>
     [Collection("site")]
